@@ -21,7 +21,6 @@ using Obnonia.ApiConnector.Optimizely.Core.Features.Configuration;
 using Obnonia.ApiConnector.Optimizely.Core.Features.GlobalSettings.Service;
 using Obnonia.ApiConnector.Optimizely.Core.Features.ModelMapper.Service;
 using Obnonia.ApiConnector.Optimizely.Core.Features.ModelMapper.Service.REST;
-using Obnonia.ApiConnector.Optimizely.Core.Features.RequestConfig.Requests.MyRootFactory;
 using Obnonia.ApiConnector.Optimizely.Core.Features.RequestConfig.Service;
 using Obnonia.ApiConnector.Optimizely.Core.Features.RequestLogging.Service;
 using Obnonia.ApiConnector.Optimizely.Core.Features.Transform.Service;
@@ -30,7 +29,6 @@ using System.Net;
 using System.Net.Http.Json;
 using System.Text;
 using Obnonia.ApiConnector.Optimizely.Core.Features.RequestTransform;
-using Obnonia.ApiConnector.Optimizely.Shared.CustomersGen;
 using Obnonia.ApiConnector.Optimizely.Core.Models;
 
 namespace Obnonia.ApiConnector.Optimizely.Core.Features.ApiClient.Service
@@ -202,8 +200,8 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.ApiClient.Service
                     : string.Empty;
                 string responseBodyString = await response.Content.ReadAsStringAsync();
                 ApiProtocol logProtocol = string.Equals(requestConfig.ApiConfig.Type, "SOAP", StringComparison.OrdinalIgnoreCase)
-                    ? ApiProtocol.Soap
-                    : ApiProtocol.Rest;
+                    ? ApiProtocol.SOAP
+                    : ApiProtocol.REST;
                 await _requestLoggingService.LogRequest(
                     requestBodyString,
                     responseBodyString,
@@ -356,8 +354,8 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.ApiClient.Service
                 string requestBodyString = await requestMessage.Content.ReadAsStringAsync();
                 string responseBodyString = await response.Content.ReadAsStringAsync();
                 ApiProtocol logProtocol = string.Equals(requestConfig.ApiConfig.Type, "SOAP", StringComparison.OrdinalIgnoreCase)
-                    ? ApiProtocol.Soap
-                    : ApiProtocol.Rest;
+                    ? ApiProtocol.SOAP
+                    : ApiProtocol.REST;
                 await _requestLoggingService.LogRequest(
                     requestBodyString,
                     responseBodyString,

@@ -3,6 +3,7 @@ using Obnonia.ApiConnector.Optimizely.Core.Features.ApiClient.Data;
 
 namespace Obnonia.ApiConnector.Optimizely.Core.Features.ApiClient.Service
 {
+    using ApiConfig = Obnonia.ApiConnector.Optimizely.Core.Entities.ApiConfig;
     /// <summary>
     /// Resolves outbound headers for an API call and annotates each header
     /// with its source origin (<see cref="HeaderSource"/>).

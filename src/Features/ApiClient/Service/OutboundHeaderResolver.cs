@@ -17,6 +17,7 @@ using System.Reflection;
 using System.Text;
 
 namespace Obnonia.ApiConnector.Optimizely.Core.Features.ApiClient.Service;
+using ApiConfig = Obnonia.ApiConnector.Optimizely.Core.Entities.ApiConfig;
 
 /// <summary>
 /// Merges the API configuration headers, the request configuration headers and the authentication

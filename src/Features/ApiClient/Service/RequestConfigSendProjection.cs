@@ -13,6 +13,10 @@ using System.Linq;
 using System.Linq.Expressions;
 
 namespace Obnonia.ApiConnector.Optimizely.Core.Features.ApiClient.Service;
+using ApiConfig = Obnonia.ApiConnector.Optimizely.Core.Entities.ApiConfig;
+using RequestConfig = Obnonia.ApiConnector.Optimizely.Core.Entities.RequestConfig;
+using Property = Obnonia.ApiConnector.Optimizely.Core.Entities.Property;
+using Transform = Obnonia.ApiConnector.Optimizely.Core.Entities.Transform;
 
 /// <summary>
 /// The projections an outbound send uses to load a request configuration.

@@ -1,13 +1,18 @@
 /*
  * Carries a connection's settings inward for internal use. Nullable settings let a caller leave a
  * default unset instead of sending zero or false. Headers come as nested request models, while
- * request configurations come as entity objects.
+ * request configurations come as entity objects. Data annotations make Name required and limit it
+ * to 100 characters. ApiProtocol is free text here rather than the ApiProtocol enum.
  */
+using System.ComponentModel.DataAnnotations;
+
 namespace Obnonia.ApiConnector.Optimizely.Core.Features.ApiConfig.Data;
 
-public class ApiConfigRequestModel
+public partial class ApiConfigRequestModel
 {
     public Guid Id { get; set; }
+    [Required]
+    [StringLength(100)]
     public string? Name { get; set; }
     public string? Type { get; set; }
     public string? Url { get; set; }
@@ -32,4 +37,18 @@ public class ApiConfigRequestModel
     public ICollection<global::Obnonia.ApiConnector.Optimizely.Core.Entities.RequestConfig>? RequestConfigs { get; set; }
 
     public ICollection<HeadersRequestModel>? Headers { get; set; }
+
+    public string ApiProtocol { get; set; } = default!;
+
+    public string? ApiType { get; set; }
+
+    public bool IsNew { get; set; }
+
+    public int RetryCount { get; set; }
+
+    public IEnumerable<RequestConfigRequestModel>? RequestConfig { get; set; }
+
+    public Guid? RestEndpointId { get; set; }
+
+    public string? Urn { get; set; }
 }

@@ -1,4 +1,3 @@
-using Obnonia.ApiConnector.Optimizely.Core.Common.Constants;
 using Obnonia.ApiConnector.Optimizely.Core.Entities;
 using Obnonia.ApiConnector.Optimizely.Core.Features.Property.Data.REST;
 using Obnonia.ApiConnector.Optimizely.Core.Features.RequestConfig.Data;

@@ -25,6 +25,9 @@ using Obnonia.ApiConnector.Optimizely.Shared.Extensions;
 
 namespace Obnonia.ApiConnector.Optimizely.Core.Features.RequestConfig.Repository
 {
+    using RequestConfigRequestModel = Obnonia.ApiConnector.Optimizely.Core.Features.RequestConfig.Data.RequestConfigRequestModel;
+    using RequestSchema = Obnonia.ApiConnector.Optimizely.Core.Entities.RequestSchema;
+
     /// <summary>
     /// Implements IRequestConfigRepository over the API connector data context; each public method
     /// runs its own queries and, for writes, its own SaveChangesAsync call.

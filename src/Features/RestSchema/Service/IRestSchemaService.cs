@@ -27,7 +27,7 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.RestSchema.Service
         /// <param name="model">Schema data to persist.</param>
         /// <param name="modifiedBy">Name of the user performing the operation.</param>
         /// <returns></returns>
-        Task<string> SaveAsync(RestSchemaRequestModel model, string modifiedBy);
+        Task<string?> SaveAsync(RestSchemaRequestModel model, string modifiedBy);
 
         /// <summary>
         /// Soft-deletes a REST schema by GUID.
@@ -45,7 +45,7 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.RestSchema.Service
         /// <param name="authMethod">Optional auth method, e.g. <c>"ApiKey"</c> or <c>"Bearer"</c>.</param>
         /// <param name="authToken">Optional API key value or bearer token used in the request header.</param>
         /// <returns></returns>
-        Task<string> LoadFromUrlAsync(string schemaUrl, string? authMethod = null, string? authToken = null);
+        Task<string?> LoadFromUrlAsync(string schemaUrl, string? authMethod = null, string? authToken = null);
 
         /// <summary>
         /// Parses and validates the structure of an OpenAPI JSON or YAML definition.

@@ -20,7 +20,6 @@ using Obnonia.ApiConnector.Optimizely.Core.Features.RestEndpoint.Data;
 using Obnonia.ApiConnector.Optimizely.Core.Features.RestEndpoint.Repository;
 using Obnonia.ApiConnector.Optimizely.Core.Features.RestSchema.Data;
 using Obnonia.ApiConnector.Optimizely.Core.Features.RestSchema.Repository;
-using Obnonia.ApiConnector.Optimizely.Core.Features.Property.Data.OPTI;
 using Obnonia.ApiConnector.Optimizely.Core.Features.Property.Data.REST;
 using Obnonia.ApiConnector.Optimizely.Shared.Extensions;
 using Flurl.Http;
@@ -1089,22 +1088,5 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.RestSchema.Service
                 _ => null!
             };
         }
-    }
-
-    /// <summary>
-    /// Members map one-to-one to the methods above, with the four storage members forwarding to
-    /// IRestSchemaRepository.
-    /// </summary>
-    public interface IRestSchemaService
-    {
-        Task<IEnumerable<RestSchemaResponseModel>> GetAllAsync();
-        Task<RestSchemaResponseModel?> GetByIdAsync(string id);
-        Task<string?> SaveAsync(RestSchemaRequestModel model, string modifiedBy);
-        Task<bool> DeleteAsync(string id, string modifiedBy);
-        Task<EndpointSchemaResultDto> FetchEndpointDetailsFromSchema(string schemaContent, string endpointPath, string method, bool indexCollectionProperties);
-        Task<List<RestEndpointRequestSummaryDto>> GetRestApiSchemaEndpointsAsync(string schemaContent);
-        Task<string?> LoadFromUrlAsync(string schemaUrl, string? authMethod = null, string? authToken = null);
-        Task<(bool IsValid, List<string> Errors)> ValidateSchemaAsync(string schemaContent);
-        Task<(bool IsValid, List<string> Errors)> ValidateResponseAsync(string schemaId, string endpoint, string method, string responseContent);
     }
 }

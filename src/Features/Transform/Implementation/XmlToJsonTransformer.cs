@@ -8,7 +8,6 @@ using System.Xml;
 using System.Xml.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Obnonia.ApiConnector.Optimizely.Core.Features.Transform.Attributes;
 
 namespace Obnonia.ApiConnector.Optimizely.Core.Features.Transform.Implementation
 {

@@ -1,10 +1,11 @@
 /*
  * Incoming REST shape for a connection, narrower than the internal request model: it has no Type,
- * UserAgent, ImportDateTime, or enabled or deleted flags.
+ * UserAgent, ImportDateTime, or enabled or deleted flags. ApiProtocol and ApiType are plain
+ * strings, and RestEndpointId optionally links an endpoint.
  */
 namespace Obnonia.ApiConnector.Optimizely.Core.Features.ApiConfig.Data.REST;
 
-public class ApiConfigRequestDto
+public partial class ApiConfigRequestDto
 {
     /// <summary>
     /// This starts as Guid.Empty, so it stays Empty unless it is set, including to null.
@@ -23,4 +24,10 @@ public class ApiConfigRequestDto
     public int? RateLimitRequestsPerMinute { get; set; }
     public bool? IgnoreSSLErrors { get; set; }
     public ICollection<HeadersRequestModel>? Headers { get; set; }
+    public string ApiProtocol { get; set; } = default!;
+    public string? Urn { get; set; }
+    public Guid? RestEndpointId { get; set; }
+    public string? ResponseDataType { get; set; }
+    public string? ApiType { get; set; }
+    public int RetryCount { get; set; }
 }
