@@ -19,6 +19,7 @@ using Obnonia.ApiConnector.Optimizely.Core.Entities;
 using Obnonia.ApiConnector.Optimizely.Core.Entities.Configurations;
 using Obnonia.ApiConnector.Optimizely.Core.Entities.REST;
 using Obnonia.ApiConnector.Optimizely.Core.Features.Audit;
+using Obnonia.ApiConnector.Optimizely.Core.Features.License;
 
 namespace Obnonia.ApiConnector.Optimizely.Core.Data
 {
@@ -81,6 +82,13 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Data
             modelBuilder.ApplyConfiguration(new AuditPropertyConfiguration());
             modelBuilder.ApplyConfiguration(new RequestConfigRequestSchemaMappingConfiguration());
             modelBuilder.ApplyConfiguration(new RestEndpointConfiguration());
+            // The single usage row that the licence gate's free-request count updates.
+            modelBuilder.Entity<LicenseUsage>().HasData(new LicenseUsage
+            {
+                Id = LicenseConstants.UsageRowId,
+                RequestCount = 0,
+                Checksum = LicenseUsageChecksum.Compute(0)
+            });
         }
 
         /// <summary>

@@ -39,6 +39,9 @@ using Obnonia.ApiConnector.Optimizely.Core.Features.Transform.Implementation;
 using Obnonia.ApiConnector.Optimizely.Core.Features.Transform.Repository;
 using Obnonia.ApiConnector.Optimizely.Core.Features.Transform.Service;
 using Obnonia.ApiConnector.Optimizely.Core.Services;
+using Obnonia.ApiConnector.Optimizely.Core.Services.Abstract;
+using Obnonia.ApiConnector.Optimizely.Core.Services.Concrete;
+using Microsoft.Extensions.Options;
 
 namespace Obnonia.ApiConnector.Optimizely.Core.Features.Configuration;
 
@@ -98,6 +101,7 @@ public static class ApiConnectorCoreServiceExtensions
 
 		SetUpApiConnectorCoreDatabase(services, connectionString!);
 		SetUpApiConnectorCoreDependencies(services);
+		services.AddSingleton(Options.Create(setupOptions));
 
 		return services;
 	}
@@ -121,6 +125,10 @@ public static class ApiConnectorCoreServiceExtensions
 		services.AddTransient<IRestEndpointRepository, RestEndpointRepository>();
 		services.AddTransient<IRestSchemaRepository, RestSchemaRepository>();
 		services.AddTransient<ILicenseUsageRepository, LicenseUsageRepository>();
+		services.AddTransient<ISelectionQueryCachingService, SelectionQueryCachingService>();
+		services.AddTransient<IRequestConfigSelectionQueryService, RequestConfigSelectionQueryService>();
+		services.AddHttpClient();
+		services.AddMemoryCache();
 
 		// Services
 		services.AddTransient<ApiClientService>();
