@@ -1,0 +1,35 @@
+// Builds the services the way the example host does: the add-on's registrations, the CMS
+// stand-ins, and a fresh SQLite file in place of SQL Server with the schema created.
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
+using Obnonia.ApiConnector.Optimizely.Core.Data;
+using Obnonia.ApiConnector.Optimizely.Core.Features.Configuration;
+
+namespace Obnonia.ApiConnector.Optimizely.Core.Tests;
+
+public abstract class Connector : IDisposable
+{
+    private readonly string _file = Path.Combine(Path.GetTempPath(), $"apiconnector-{Guid.NewGuid():N}.db");
+    private readonly IHost _host;
+
+    protected Connector()
+    {
+        var builder = Host.CreateApplicationBuilder(new HostApplicationBuilderSettings { ContentRootPath = AppContext.BaseDirectory });
+        builder.Configuration["ConnectionStrings:EPiServerDB"] = $"Data Source={_file};Pooling=False";
+        builder.ConfigureContainer(new DefaultServiceProviderFactory(new ServiceProviderOptions { ValidateOnBuild = true }));
+        builder.Services.AddCmsHostStubs();
+        builder.Services.AddApiConnectorCoreServices(options => options.ErrorResponseIdentifiers = ["<Fault"]);
+        builder.Services.UseSqliteInPlaceOfSqlServer<ApiConnectorDataContext>(builder.Configuration.GetConnectionString("EPiServerDB"));
+        _host = builder.Build();
+        Get<ApiConnectorDataContext>().Database.EnsureCreated();
+    }
+
+    protected T Get<T>() => _host.Services.GetRequiredService<T>();
+
+    public void Dispose()
+    {
+        _host.Dispose();
+        File.Delete(_file);
+    }
+}
