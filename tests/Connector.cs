@@ -27,7 +27,7 @@ public abstract class Connector : IDisposable
 
     protected T Get<T>() => _host.Services.GetRequiredService<T>();
 
-    public void Dispose()
+    public virtual void Dispose()
     {
         _host.Dispose();
         File.Delete(_file);

@@ -1,10 +1,11 @@
 /*
- * String helpers the connector shares: UTF-8 bytes for stored bodies and schemas, JSON text
- * normalised before parsing, and non-throwing XML and JSON parse attempts.
+ * String helpers the connector shares: UTF-8 bytes for stored bodies and schemas, JSON or YAML
+ * text normalised to JSON before parsing, and non-throwing XML and JSON parse attempts.
  */
 using System.Text;
 using System.Xml.Linq;
 using Newtonsoft.Json.Linq;
+using Obnonia.ApiConnector.Optimizely.Core.Common.Utility;
 
 namespace Obnonia.ApiConnector.Optimizely.Shared.Extensions
 {
@@ -17,7 +18,7 @@ namespace Obnonia.ApiConnector.Optimizely.Shared.Extensions
 
         /// <summary>
         /// Trims whitespace and a leading byte order mark; JSON held as one quoted, escaped string
-        /// is unwrapped to its content.
+        /// is unwrapped to its content, and a YAML document is turned into JSON.
         /// </summary>
         public static string NormalizeJsonString(this string value)
         {
@@ -26,7 +27,7 @@ namespace Obnonia.ApiConnector.Optimizely.Shared.Extensions
             {
                 text = JToken.Parse(text).Value<string>()?.Trim() ?? string.Empty;
             }
-            return text;
+            return text.Length == 0 || text[0] is '{' or '[' ? text : text.ToJson();
         }
 
         public static bool TryParseXml(this string value, out XDocument document)
