@@ -2,16 +2,11 @@ using Microsoft.EntityFrameworkCore;
 using Obnonia.ApiConnector.Optimizely.Core.Common;
 using Obnonia.ApiConnector.Optimizely.Core.Data;
 using Obnonia.ApiConnector.Optimizely.Core.Features.ApiClient.Service;
-using Obnonia.ApiConnector.Optimizely.Core.Features.ApiConfig.Data.REST;
-using Obnonia.ApiConnector.Optimizely.Core.Features.ApiConfig.Service;
+using Obnonia.ApiConnector.Optimizely.Core.Features.ApiConfig.Data;
 using Obnonia.ApiConnector.Optimizely.Core.Features.GlobalSettings.Data;
 using Obnonia.ApiConnector.Optimizely.Core.Features.GlobalSettings.Service;
 using Obnonia.ApiConnector.Optimizely.Core.Features.License;
 using Obnonia.ApiConnector.Optimizely.Core.Features.License.Service;
-using Obnonia.ApiConnector.Optimizely.Core.Features.Property.Data.REST;
-using Obnonia.ApiConnector.Optimizely.Core.Features.RequestConfig.Service;
-using Obnonia.ApiConnector.Optimizely.Core.Features.RestEndpoint.Data;
-using Obnonia.ApiConnector.Optimizely.Core.Features.RestEndpoint.Service;
 using Obnonia.ApiConnector.Optimizely.Core.Models;
 
 namespace Obnonia.ApiConnector.Optimizely.Core.Tests;
@@ -20,23 +15,12 @@ public class ApiClientTests : Connector
 {
     private readonly LocalServer _server = new() { Body = """{"id":7}""" };
 
-    /// <summary>An API config pointing at the local server with one POST endpoint and its request config.</summary>
-    protected async Task<Guid> CreateRequestConfigAsync()
-    {
-        var apiConfigId = Guid.Parse(await Get<IApiConfigService>().SaveWithEndpointsRestAsync(
-            new ApiConfigRequestDto { Name = "Shop", Url = _server.Url, ApiProtocol = "REST", Headers = [] },
-            [new RestEndpointRequestSummaryDto { Path = "/orders", Method = "POST", OperationId = "addOrder" }], "editor"));
-        var endpoint = Assert.Single(await Get<IRestEndpointService>().GetAllRestAsync(apiConfigId));
-        return await Get<IRequestConfigService>().CreateRequestConfigWithChildrenRestAsync(apiConfigId, endpoint.Id,
-            [new PropertyRequestDto { Name = "sku", Placeholder = "sku", TestValue = "A1", Type = "string", IsIncluded = true }],
-            """{"sku":"[sku]"}""", "editor");
-    }
-
     [Fact]
     public async Task SendsThroughTheLicenceGateAndLogsTheRequest()
     {
         await Get<IGlobalSettingsService>().SaveAsync(new GlobalSettingsRequest { IsRequestLoggingEnabled = true }, "editor");
-        var requestConfigId = await CreateRequestConfigAsync();
+        Assert.True((await Get<IGlobalSettingsService>().GetAsync()).IsRequestLoggingEnabled);
+        var (_, requestConfigId) = await CreateRequestConfigAsync(_server.Url, new HeadersRequestModel { Key = "X-Api-Key", Value = "k1", Type = "REST" });
 
         var response = await Get<IApiClientService>().CallApiAsync(requestConfigId, [new RequestProperty { Placeholder = "sku", Value = "B2" }]);
 
@@ -44,6 +28,7 @@ public class ApiClientTests : Connector
         var request = Assert.Single(_server.Requests);
         Assert.Equal("POST", request.Method);
         Assert.Contains("B2", request.Body);
+        Assert.Equal("k1", request.Headers["X-Api-Key"]);
         Assert.Equal(1, (await Get<ILicenseGate>().GetStatusAsync()).RequestsUsed);
         Assert.Single(await Get<ApiConnectorDataContext>().ApiRequestLogs.ToListAsync());
     }
@@ -51,7 +36,7 @@ public class ApiClientTests : Connector
     [Fact]
     public async Task FreeLimitRefusesTheRequestAfterFifty()
     {
-        var requestConfigId = await CreateRequestConfigAsync();
+        var (_, requestConfigId) = await CreateRequestConfigAsync(_server.Url);
         var client = Get<IApiClientService>();
         for (var i = 0; i < LicenseConstants.FreeRequestLimit; i++)
             await client.CallApiAsync(requestConfigId);
@@ -66,7 +51,7 @@ public class ApiClientTests : Connector
     [Fact]
     public async Task TamperedCounterCountsAsExhausted()
     {
-        var requestConfigId = await CreateRequestConfigAsync();
+        var (_, requestConfigId) = await CreateRequestConfigAsync(_server.Url);
         await Get<ApiConnectorDataContext>().Database.ExecuteSqlRawAsync("UPDATE AC_LicenseUsage SET RequestCount = 3");
 
         await Assert.ThrowsAsync<LicenseLimitReachedException>(() => Get<IApiClientService>().CallApiAsync(requestConfigId));

@@ -4,7 +4,14 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Obnonia.ApiConnector.Optimizely.Core.Data;
+using Obnonia.ApiConnector.Optimizely.Core.Features.ApiConfig.Data;
+using Obnonia.ApiConnector.Optimizely.Core.Features.ApiConfig.Data.REST;
+using Obnonia.ApiConnector.Optimizely.Core.Features.ApiConfig.Service;
 using Obnonia.ApiConnector.Optimizely.Core.Features.Configuration;
+using Obnonia.ApiConnector.Optimizely.Core.Features.Property.Data.REST;
+using Obnonia.ApiConnector.Optimizely.Core.Features.RequestConfig.Service;
+using Obnonia.ApiConnector.Optimizely.Core.Features.RestEndpoint.Data;
+using Obnonia.ApiConnector.Optimizely.Core.Features.RestEndpoint.Service;
 
 namespace Obnonia.ApiConnector.Optimizely.Core.Tests;
 
@@ -26,6 +33,18 @@ public abstract class Connector : IDisposable
     }
 
     protected T Get<T>() => _host.Services.GetRequiredService<T>();
+
+    /// <summary>An API config at the given URL with one POST endpoint, and a request config for it.</summary>
+    protected async Task<(Guid ApiConfigId, Guid RequestConfigId)> CreateRequestConfigAsync(string url, params HeadersRequestModel[] headers)
+    {
+        var apiConfigId = Guid.Parse(await Get<IApiConfigService>().SaveWithEndpointsRestAsync(
+            new ApiConfigRequestDto { Name = "Shop", Url = url, ApiProtocol = "REST", Headers = headers },
+            [new RestEndpointRequestSummaryDto { Path = "/orders", Method = "POST", OperationId = "addOrder" }], "editor"));
+        var endpoint = Assert.Single(await Get<IRestEndpointService>().GetAllRestAsync(apiConfigId));
+        return (apiConfigId, await Get<IRequestConfigService>().CreateRequestConfigWithChildrenRestAsync(apiConfigId, endpoint.Id,
+            [new PropertyRequestDto { Name = "sku", Placeholder = "sku", TestValue = "A1", Type = "string", IsIncluded = true }],
+            """{"sku":"[sku]"}""", "editor"));
+    }
 
     public virtual void Dispose()
     {

@@ -1,0 +1,67 @@
+using Obnonia.ApiConnector.Optimizely.Core.Features.ApiClient.Service;
+using Obnonia.ApiConnector.Optimizely.Core.Features.ApiConfig.Data;
+using Obnonia.ApiConnector.Optimizely.Core.Features.Headers.Service;
+using Obnonia.ApiConnector.Optimizely.Core.Features.Property.Service;
+using Obnonia.ApiConnector.Optimizely.Core.Features.RequestConfig.Data.REST;
+using Obnonia.ApiConnector.Optimizely.Core.Features.RequestConfig.Service;
+using Obnonia.ApiConnector.Optimizely.Core.Features.RestEndpoint.Service;
+using Obnonia.ApiConnector.Optimizely.Core.Services.Abstract;
+using Entities = Obnonia.ApiConnector.Optimizely.Core.Entities;
+
+namespace Obnonia.ApiConnector.Optimizely.Core.Tests;
+
+public class RequestConfigTests : Connector
+{
+    [Fact]
+    public async Task CreatesListsUpdatesAndDeletesWithTheCachedSelectionQuery()
+    {
+        var service = Get<IRequestConfigService>();
+        var (apiConfigId, id) = await CreateRequestConfigAsync("http://localhost/api");
+
+        var created = await service.GetByIdRestAsync(id);
+        Assert.Equal("POST", created.HttpVerb);
+        Assert.Equal(id, Assert.Single(await service.GetAllRestAsync(apiConfigId)).Id);
+
+        await service.UpdateRestAsync(new RequestConfigUpdateRequestDto { Id = id, Name = "Add order", Headers = [] }, "editor");
+        Assert.Equal("Add order", (await service.GetByIdRestAsync(id)).Name);
+
+        var selection = Get<IRequestConfigSelectionQueryService>();
+        Assert.Equal("Add order", Assert.Single(await selection.GetRequestConfigsAsync()).Name);
+
+        Assert.True(await service.SoftDeleteRestAsync(id));
+        Assert.Single(await selection.GetRequestConfigsAsync());
+        selection.ClearCache();
+        Assert.Empty(await selection.GetRequestConfigsAsync());
+    }
+
+    [Fact]
+    public async Task PropertiesHeadersAndEndpointsBelongToTheirConfigs()
+    {
+        var (apiConfigId, id) = await CreateRequestConfigAsync("http://localhost/api", new HeadersRequestModel { Key = "X-Api-Key", Value = "k1", Type = "REST" });
+
+        Assert.Equal("sku", Assert.Single(await Get<IPropertyService>().GetPropertiesByRequestConfigIdAsync(id)).Name);
+        Assert.Equal("k1", Assert.Single(await Get<IHeaderService>().GetAllRestAsync(apiConfigId)).Value);
+        var endpoint = Assert.Single(await Get<IRestEndpointService>().GetAllRestAsync(apiConfigId));
+        Assert.Equal("/orders", (await Get<IRestEndpointService>().GetByIdRestAsync(endpoint.Id)).Path);
+    }
+
+    [Fact]
+    public void OutboundHeadersJoinConfigAndRequestHeaders()
+    {
+        var headers = Get<IOutboundHeaderResolver>().Resolve(
+            new Entities.ApiConfig { Type = "REST", AuthenticationMethod = "Bearer", Headers = [new() { Key = "X-Api-Key", Value = "k1", Type = "REST" }, new() { Key = "Token", Value = "secret", Type = "REST" }] },
+            [new Entities.Header { Key = "x-api-key", Value = "k2", Type = "REQUEST" }]);
+
+        Assert.Equal("k2", Assert.Single(headers, h => h.Key.Equals("X-Api-Key", StringComparison.OrdinalIgnoreCase)).Value);
+        Assert.Contains(headers, h => h.Key == "Authorization" && h.Value == "Bearer secret");
+        Assert.Contains(headers, h => h.Key == "User-Agent");
+    }
+
+    [Fact]
+    public async Task UnknownIdsFail()
+    {
+        Assert.Null(await Get<IRestEndpointService>().GetByIdRestAsync(Guid.NewGuid()));
+        Assert.False(await Get<IRequestConfigService>().SoftDeleteRestAsync(Guid.NewGuid()));
+        await Assert.ThrowsAnyAsync<Exception>(() => Get<IRequestConfigService>().GetSuccessResponseAsync(Guid.NewGuid().ToString()));
+    }
+}
