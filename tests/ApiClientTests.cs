@@ -7,6 +7,7 @@ using Obnonia.ApiConnector.Optimizely.Core.Features.GlobalSettings.Data;
 using Obnonia.ApiConnector.Optimizely.Core.Features.GlobalSettings.Service;
 using Obnonia.ApiConnector.Optimizely.Core.Features.License;
 using Obnonia.ApiConnector.Optimizely.Core.Features.License.Service;
+using Obnonia.ApiConnector.Optimizely.Core.Features.RequestConfig.Service;
 using Obnonia.ApiConnector.Optimizely.Core.Models;
 
 namespace Obnonia.ApiConnector.Optimizely.Core.Tests;
@@ -56,6 +57,25 @@ public class ApiClientTests : Connector
 
         await Assert.ThrowsAsync<LicenseLimitReachedException>(() => Get<IApiClientService>().CallApiAsync(requestConfigId));
         Assert.Empty(_server.Requests);
+    }
+
+    [Fact]
+    public async Task FailingRemoteCallIsNotCountedAndKeepsTheFailureBody()
+    {
+        var (_, requestConfigId) = await CreateRequestConfigAsync(_server.Url);
+        var client = Get<IApiClientService>();
+        _server.Status = 500;
+        _server.Body = "{\"error\":\"down\"}";
+
+        Assert.Equal(500, (await client.CallApiAsync(requestConfigId, [])).Status);
+        Assert.Equal(0, (await Get<ILicenseGate>().GetStatusAsync()).RequestsUsed);
+        Assert.Equal(_server.Body, await Get<IRequestConfigService>().GetFailureResponseAsync(requestConfigId.ToString().ToUpperInvariant()));
+
+        _server.Status = 200;
+        _server.Body = "<Fault>denied</Fault>";
+        var flagged = await client.CallApiAsync(requestConfigId, []);
+        Assert.Equal("UNHANDLED_ERROR", flagged.Code);
+        Assert.Equal("Error in response", Assert.Single(flagged.Errors).Detail);
     }
 
     [Fact]

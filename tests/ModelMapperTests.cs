@@ -21,6 +21,13 @@ public class ModelMapperTests : Connector
     }
 
     [Fact]
+    public void MalformedBodiesFail()
+    {
+        Assert.ThrowsAny<System.Xml.XmlException>(() => Get<IModelMapperService>().MapRequest("<Order><Sku>", []));
+        Assert.ThrowsAny<Exception>(() => Get<IRestModelMapperService>().BuildJsonRequestBody("{\"sku\":", []));
+    }
+
+    [Fact]
     public void MapsJsonBodiesAndUrls()
     {
         var mapper = Get<IRestModelMapperService>();
