@@ -36,8 +36,9 @@ public sealed class SqlServerStandInInterceptor : DbCommandInterceptor
         new SqlParameterCommand((SqliteCommand)result);
 
     /// <summary>SQLite keeps Guids as upper-case text, as the EF SQLite provider writes them.</summary>
-    private static SqliteParameter ToSqlite(SqlParameter parameter) =>
-        new(parameter.ParameterName, parameter.Value is Guid guid ? guid.ToString().ToUpperInvariant() : parameter.Value ?? DBNull.Value);
+    private static object ToSqlite(object value) => value is SqlParameter parameter
+        ? new SqliteParameter(parameter.ParameterName, parameter.Value is Guid guid ? guid.ToString().ToUpperInvariant() : parameter.Value ?? DBNull.Value)
+        : value;
 
     private sealed class SqlParameterCommand(SqliteCommand inner) : DbCommand
     {
@@ -77,7 +78,7 @@ public sealed class SqlServerStandInInterceptor : DbCommandInterceptor
     {
         public override int Count => inner.Count;
         public override object SyncRoot => inner.SyncRoot;
-        public override int Add(object value) => inner.Add(value is SqlParameter sql ? ToSqlite(sql) : value);
+        public override int Add(object value) => inner.Add(ToSqlite(value));
         public override void AddRange(Array values) { foreach (var value in values) Add(value); }
         public override void Clear() => inner.Clear();
         public override bool Contains(object value) => inner.Contains(value);
@@ -88,7 +89,7 @@ public sealed class SqlServerStandInInterceptor : DbCommandInterceptor
         protected override DbParameter GetParameter(string parameterName) => inner[parameterName];
         public override int IndexOf(object value) => inner.IndexOf(value);
         public override int IndexOf(string parameterName) => inner.IndexOf(parameterName);
-        public override void Insert(int index, object value) => inner.Insert(index, value is SqlParameter sql ? ToSqlite(sql) : value);
+        public override void Insert(int index, object value) => inner.Insert(index, ToSqlite(value));
         public override void Remove(object value) => inner.Remove(value);
         public override void RemoveAt(int index) => inner.RemoveAt(index);
         public override void RemoveAt(string parameterName) => inner.RemoveAt(parameterName);
