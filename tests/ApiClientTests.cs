@@ -10,6 +10,8 @@ using Obnonia.ApiConnector.Optimizely.Core.Features.License.Service;
 using Obnonia.ApiConnector.Optimizely.Core.Features.RequestConfig.Service;
 using Obnonia.ApiConnector.Optimizely.Core.Models;
 
+using Entities = Obnonia.ApiConnector.Optimizely.Core.Entities;
+
 namespace Obnonia.ApiConnector.Optimizely.Core.Tests;
 
 public class ApiClientTests : Connector
@@ -31,7 +33,10 @@ public class ApiClientTests : Connector
         Assert.Contains("B2", request.Body);
         Assert.Equal("k1", request.Headers["X-Api-Key"]);
         Assert.Equal(1, (await Get<ILicenseGate>().GetStatusAsync()).RequestsUsed);
-        Assert.Single(await Get<ApiConnectorDataContext>().ApiRequestLogs.ToListAsync());
+        var context = Get<ApiConnectorDataContext>();
+        Assert.Equal(requestConfigId, Assert.Single(await context.ApiRequestLogs.ToListAsync()).RequestConfigId);
+        Assert.True(context.Model.FindEntityType(typeof(Entities.ApiRequestLog)).FindProperty("RequestConfigId").TryGetDefaultValue(out var defaultValue));
+        Assert.Equal(Guid.Empty, defaultValue);
     }
 
     [Fact]
@@ -69,13 +74,14 @@ public class ApiClientTests : Connector
 
         Assert.Equal(500, (await client.CallApiAsync(requestConfigId, [])).Status);
         Assert.Equal(0, (await Get<ILicenseGate>().GetStatusAsync()).RequestsUsed);
-        Assert.Equal(_server.Body, await Get<IRequestConfigService>().GetFailureResponseAsync(requestConfigId.ToString().ToUpperInvariant()));
+        Assert.Equal(_server.Body, await Get<IRequestConfigService>().GetFailureResponseAsync(requestConfigId.ToString()));
 
         _server.Status = 200;
         _server.Body = "<Fault>denied</Fault>";
         var flagged = await client.CallApiAsync(requestConfigId, []);
-        Assert.Equal("UNHANDLED_ERROR", flagged.Code);
+        Assert.Equal((500, "INTERNAL_ERROR"), (flagged.Status, flagged.Code));
         Assert.Equal("Error in response", Assert.Single(flagged.Errors).Detail);
+        Assert.Equal(0, (await Get<ILicenseGate>().GetStatusAsync()).RequestsUsed);
     }
 
     [Fact]

@@ -32,13 +32,20 @@ public class ApiConfigTests : Connector
     [Fact]
     public async Task SavingWritesAnAuditTrail()
     {
-        await SaveAsync("Orders");
+        var id = await SaveAsync("Orders");
+        var soap = new ApiConfigRequestModel { Name = "Legacy", Url = "http://localhost/soap", Type = "SOAP", Headers = [] };
+        soap.Id = Guid.Parse(await Get<IApiConfigService>().SaveAsync(soap, "editor"));
+        soap.Name = "Legacy v2";
+        await Get<IApiConfigService>().SaveAsync(soap, "soap-editor");
 
-        var audit = await Get<IAuditRepository>().GetAsync(DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow.AddMinutes(1), "editor", null, "Added", 0, 10);
-
-        var entry = Assert.Single(audit.Items, e => e.RecordType != string.Empty);
+        var audit = Get<IAuditRepository>();
+        var (from, to) = (DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow.AddMinutes(1));
+        var entry = Assert.Single((await audit.GetAsync(from, to, "editor", null, "Added", 0, 10)).Items, e => e.Identifier == id.ToString());
         Assert.Contains(entry.Properties, p => p.Field == "Name" && p.NewValue == "Orders");
-        Assert.Contains("editor", await Get<IAuditRepository>().GetUsersAsync());
+        Assert.Single((await audit.GetAsync(from, to, "soap-editor", null, "Modified", 0, 10)).Items);
+        Assert.Empty((await audit.GetAsync(from, to, "soap-editor", null, "Modified", 0, 10, "SOAP")).Items);
+        Assert.Contains("soap-editor", await audit.GetUsersAsync());
+        Assert.Equal(["editor"], await audit.GetUsersAsync("SOAP"));
     }
 
     [Fact]

@@ -50,11 +50,10 @@ public class ModelMapperTests : Connector
         var (_, requestConfigId) = await CreateRequestConfigAsync("http://localhost/api");
         Get<IContentTypeRepository>().Save(new ContentType { Name = "OrderModel" });
 
-        // Upper case: SQLite compares the stored id text case-sensitively, SQL Server's default collation doesn't.
-        var blockGuid = await Get<IModelMapperService>().SeedApiConfigBlockInstance(requestConfigId.ToString().ToUpperInvariant(), Guid.NewGuid().ToString(), "OrderModel");
+        var blockGuid = await Get<IModelMapperService>().SeedApiConfigBlockInstance(requestConfigId.ToString(), Guid.NewGuid().ToString(), "OrderModel");
 
         Assert.NotEqual(Guid.Empty, Guid.Parse(blockGuid));
-        await Assert.ThrowsAnyAsync<Exception>(() => Get<IModelMapperService>().SeedApiConfigBlockInstance(requestConfigId.ToString().ToUpperInvariant(), "m", "MissingModel"));
+        await Assert.ThrowsAnyAsync<Exception>(() => Get<IModelMapperService>().SeedApiConfigBlockInstance(requestConfigId.ToString(), "m", "MissingModel"));
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 using Obnonia.ApiConnector.Optimizely.Core.Features.ApiClient.Service;
 using Obnonia.ApiConnector.Optimizely.Core.Features.ApiConfig.Data;
 using Obnonia.ApiConnector.Optimizely.Core.Features.Headers.Service;
+using Obnonia.ApiConnector.Optimizely.Core.Features.Property.Data.REST;
 using Obnonia.ApiConnector.Optimizely.Core.Features.Property.Service;
 using Obnonia.ApiConnector.Optimizely.Core.Features.RequestConfig.Data.REST;
 using Obnonia.ApiConnector.Optimizely.Core.Features.RequestConfig.Service;
@@ -27,11 +28,16 @@ public class RequestConfigTests : Connector
 
         var selection = Get<IRequestConfigSelectionQueryService>();
         Assert.Equal("Add order", Assert.Single(await selection.GetRequestConfigsAsync()).Name);
+        var labelId = await service.SaveAsync(new Features.RequestConfig.Data.RequestConfigRequestModel { Name = "Print label", HttpVerb = "GET", ApiConfigId = apiConfigId, Headers = [] }, "editor");
+        Assert.Equal(2, (await selection.GetRequestConfigsAsync()).Count());
+        Assert.Equal(labelId, (await service.GetByNameAsync("print label")).Id);
 
         Assert.True(await service.SoftDeleteRestAsync(id));
-        Assert.Single(await selection.GetRequestConfigsAsync());
+        Assert.Equal(2, (await selection.GetRequestConfigsAsync()).Count());
         selection.ClearCache();
-        Assert.Empty(await selection.GetRequestConfigsAsync());
+        Assert.Equal("Print label", Assert.Single(await selection.GetRequestConfigsAsync()).Name);
+        Assert.Equal("Print label", Assert.Single(await service.GetAllAsync()).Name);
+        Assert.Single(service.GetAll());
     }
 
     [Fact]
@@ -40,6 +46,9 @@ public class RequestConfigTests : Connector
         var (apiConfigId, id) = await CreateRequestConfigAsync("http://localhost/api", new HeadersRequestModel { Key = "X-Api-Key", Value = "k1", Type = "REST" });
 
         Assert.Equal("sku", Assert.Single(await Get<IPropertyService>().GetPropertiesByRequestConfigIdAsync(id)).Name);
+        var mappingId = await Get<IRequestConfigService>().GetMappingIdRestAsync(id);
+        await Get<IPropertyService>().SaveRestAsync([new PropertyUpdateRequestDto { Name = "page", Placeholder = "page", ParameterLocation = "QUERY" }], mappingId, "editor");
+        Assert.Equal("QUERY", Assert.Single(await Get<IPropertyService>().GetPropertiesByMappingIdRestAsync(mappingId), p => p.Name == "page").ParameterLocation);
         Assert.Equal("k1", Assert.Single(await Get<IHeaderService>().GetAllRestAsync(apiConfigId)).Value);
         var endpoint = Assert.Single(await Get<IRestEndpointService>().GetAllRestAsync(apiConfigId));
         Assert.Equal("/orders", (await Get<IRestEndpointService>().GetByIdRestAsync(endpoint.Id)).Path);

@@ -78,6 +78,7 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Data
             base.OnModelCreating(modelBuilder);
 
             modelBuilder.ApplyConfiguration(new ApiConfigConfiguration());
+            modelBuilder.ApplyConfiguration(new ApiRequestLogConfiguration());
             modelBuilder.ApplyConfiguration(new AuditHeaderConfiguration());
             modelBuilder.ApplyConfiguration(new AuditPropertyConfiguration());
             modelBuilder.ApplyConfiguration(new RequestConfigRequestSchemaMappingConfiguration());
@@ -189,7 +190,7 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Data
 
         private static string GetIdentifier(IAuditableEntity entity)
         {
-            return string.Empty;
+            return entity.Id.ToString();
         }
 
         /// <summary>

@@ -119,7 +119,9 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Migrations
                         .HasColumnType("varbinary");
 
                     b.Property<Guid>("RequestConfigId")
-                        .HasColumnType("uniqueidentifier");
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uniqueidentifier")
+                        .HasDefaultValue(new Guid("00000000-0000-0000-0000-000000000000"));
 
                     b.Property<byte[]>("ResponseBody")
                         .HasColumnType("varbinary(max)");

@@ -1,5 +1,6 @@
 // Stands in for SQL Server, which doesn't run here. The context's options are replaced with SQLite
-// ones, and an interceptor does SQL Server's part for raw SQL written for it: tables named in the
+// ones whose text and Guid columns compare ignoring case, as SQL Server's default collation does,
+// and an interceptor does SQL Server's part for raw SQL written for it: tables named in the
 // "almetor" schema resolve to the SQLite file's tables, and SqlParameter values are handed on as
 // SQLite parameters.
 using System.Collections;
@@ -9,6 +10,7 @@ using Microsoft.Data.SqlClient;
 using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Diagnostics;
+using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 
 namespace Microsoft.Extensions.DependencyInjection;
@@ -22,9 +24,24 @@ public static class SqliteInPlaceOfSqlServerExtensions
         var options = new DbContextOptionsBuilder<TContext>()
             .UseSqlite(connectionString)
             .AddInterceptors(new SqlServerStandInInterceptor())
+            .ReplaceService<IModelCustomizer, CaseInsensitiveModelCustomizer>()
             .Options;
         services.Replace(ServiceDescriptor.Singleton(options));
         return services;
+    }
+}
+
+/// <summary>Gives every text and Guid column SQLite's NOCASE collation once the context's own model is built.</summary>
+public sealed class CaseInsensitiveModelCustomizer(ModelCustomizerDependencies dependencies) : ModelCustomizer(dependencies)
+{
+    public override void Customize(ModelBuilder modelBuilder, DbContext context)
+    {
+        base.Customize(modelBuilder, context);
+        foreach (var property in modelBuilder.Model.GetEntityTypes().SelectMany(type => type.GetProperties()))
+        {
+            var type = Nullable.GetUnderlyingType(property.ClrType) ?? property.ClrType;
+            if (type == typeof(string) || type == typeof(Guid)) property.SetCollation("NOCASE");
+        }
     }
 }
 

@@ -107,8 +107,8 @@ public static class ApiConnectorCoreServiceExtensions
 	}
 
 	/// <summary>
-	/// Repositories and services are transient, so each consumer gets its own instance and, through
-	/// it, its own data context.
+	/// Repositories and services are transient, except the selection query service, so each consumer
+	/// gets its own instance and, through it, its own data context.
 	/// </summary>
 	internal static void SetUpApiConnectorCoreDependencies(this IServiceCollection services)
 	{
@@ -126,7 +126,8 @@ public static class ApiConnectorCoreServiceExtensions
 		services.AddTransient<IRestSchemaRepository, RestSchemaRepository>();
 		services.AddTransient<ILicenseUsageRepository, LicenseUsageRepository>();
 		services.AddTransient<ISelectionQueryCachingService, SelectionQueryCachingService>();
-		services.AddTransient<IRequestConfigSelectionQueryService, RequestConfigSelectionQueryService>();
+		// Scoped, so the repository that clears its cache and the caller that lists it share one list.
+		services.AddScoped<IRequestConfigSelectionQueryService, RequestConfigSelectionQueryService>();
 		services.AddHttpClient();
 		services.AddMemoryCache();
 

@@ -238,10 +238,9 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.ApiClient.Service
                 failureBody = UpsertFailureResponse(failureBody, requestConfig, requestConfig.ApiConfig.Type);
                 await _dbContext.SaveChangesAsync();
 
-                // CreateErrorResponse switches on the original response status, not the overridden
-                // one, so an identifier-matched 200 reply ends up in its default branch with code
-                // 200 and the failure body.
-                return CreateErrorResponse(response, failureBody, errors);
+                // CreateErrorResponse switches on the overridden status, so an identifier-matched
+                // 200 reply comes back as 500 "INTERNAL_ERROR".
+                return CreateErrorResponse(response, statusCode, failureBody, errors);
             }
 
             // The mapping with the newest Modified value drives the transforms; with no mappings,
@@ -614,6 +613,7 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.ApiClient.Service
 
         private DataResponse<string> CreateErrorResponse(
             HttpResponseMessage response,
+            HttpStatusCode statusCode,
             string failureBody,
             IList<Error> errors)
         {
@@ -622,13 +622,13 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.ApiClient.Service
             // The four known status codes get fixed messages and drop the reply body; any other
             // code, such as 409, returns the failure body with that numeric status,
             // "UNHANDLED_ERROR" and the reason phrase.
-            return response.StatusCode switch
+            return statusCode switch
             {
                 HttpStatusCode.BadRequest => DataResponseFactory.BadRequest<string>("Bad Request", "BAD_REQUEST", errors),
                 HttpStatusCode.Unauthorized => DataResponseFactory.Unauthorized<string>("Unauthorized", "UNAUTHORIZED", errors),
                 HttpStatusCode.NotFound => DataResponseFactory.NotFound<string>("Not Found", "NOT_FOUND", errors),
                 HttpStatusCode.InternalServerError => DataResponseFactory.InternalServerError<string>("Internal Server Error", "INTERNAL_ERROR", errors),
-                _ => new DataResponse<string>(failureBody, (int)response.StatusCode, "UNHANDLED_ERROR", reason, errors)
+                _ => new DataResponse<string>(failureBody, (int)statusCode, "UNHANDLED_ERROR", reason, errors)
             };
         }
     }

@@ -1,6 +1,7 @@
 /*
- * Reads the audit trail that ApiConnectorDataContext writes on save. An entry whose "Type" field
- * holds the excluded API type is left out of both the entries and the user list.
+ * Reads the audit trail that ApiConnectorDataContext writes on save. An entry about a record of an
+ * API config of the excluded type, or whose "Type" field holds that type, is left out of both the
+ * entries and the user list.
  */
 using Microsoft.EntityFrameworkCore;
 using Obnonia.ApiConnector.Optimizely.Core.Common.Data;
@@ -46,9 +47,17 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.Audit.Repository
         private IQueryable<AuditHeader> Headers(string excludedApiType)
         {
             var query = _context.AuditHeaders.AsNoTracking();
-            return string.IsNullOrWhiteSpace(excludedApiType)
-                ? query
-                : query.Where(h => !h.Properties.Any(p => p.Field == "Type" && (p.NewValue == excludedApiType || p.OldValue == excludedApiType)));
+            if (string.IsNullOrWhiteSpace(excludedApiType)) return query;
+            // Records that still exist are matched through the API config they belong to.
+            var excludedIds = _context.ApiConfig.Where(a => a.Type == excludedApiType).Select(a => a.Id)
+                .Concat(_context.Headers.Where(x => x.ApiConfig.Type == excludedApiType || x.RequestConfig.ApiConfig.Type == excludedApiType).Select(x => x.Id))
+                .Concat(_context.RequestConfig.Where(x => x.ApiConfig.Type == excludedApiType).Select(x => x.Id))
+                .Concat(_context.RequestSchema.Where(x => x.ApiConfig.Type == excludedApiType).Select(x => x.Id))
+                .Concat(_context.RestEndpoints.Where(x => x.ApiConfig.Type == excludedApiType).Select(x => x.Id))
+                .Concat(_context.RequestConfigRequestSchemaMapping.Where(x => x.RequestConfig.ApiConfig.Type == excludedApiType).Select(x => x.Id))
+                .Select(id => id.ToString());
+            return query.Where(h => !excludedIds.Contains(h.Identifier)
+                && !h.Properties.Any(p => p.Field == "Type" && (p.NewValue == excludedApiType || p.OldValue == excludedApiType)));
         }
     }
 }

@@ -176,8 +176,8 @@ public class PropertyRepository : IPropertyRepository
                 : null;
             if (p == null)
             {
-                // Unlike SaveAsync, a new row takes IsEditable from the input and gets an empty
-                // XmlNamespace.
+                // Unlike SaveAsync, a new row takes IsEditable and ParameterLocation from the input
+                // and gets an empty XmlNamespace.
                 var property = new Entities.Property
                 {
                     Placeholder = propertyModel.Placeholder,
@@ -191,7 +191,8 @@ public class PropertyRepository : IPropertyRepository
                     IsCollectionItem = propertyModel.IsCollectionItem,
                     XmlNamespace = string.Empty,
                     RequestConfigRequestSchemaMappingId = requestConfigRequestSchemaMappingId,
-                    OrderId = propertyModel.OrderId
+                    OrderId = propertyModel.OrderId,
+                    ParameterLocation = propertyModel.ParameterLocation ?? "BODY"
                 };
                 await _context.Properties.AddAsync(property);
             }

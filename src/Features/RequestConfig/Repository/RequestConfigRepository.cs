@@ -53,9 +53,10 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.RequestConfig.Repository
         // Retrieves all RequestConfig records asynchronously
         public async Task<IEnumerable<RequestConfigResponseModel>> GetAllAsync()
         {
-            // No IsDeleted filter and no Include calls, so soft-deleted rows are returned too and
-            // ApiConfig is not eagerly loaded here.
+            // Soft-deleted rows are left out, and with no Include call ApiConfig is not eagerly
+            // loaded here.
             var activeRequestConfigs = await _context.RequestConfig
+                .Where(rc => !rc.IsDeleted)
                 .ToListAsync();
 
             return GetAllModelMap(activeRequestConfigs);
@@ -64,9 +65,10 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.RequestConfig.Repository
         public IEnumerable<RequestConfigResponseModel> GetAll()
         {
             // Unlike GetAllAsync, this eagerly loads ApiConfig so the mapped model carries the
-            // parent configuration; it also applies no IsDeleted filter.
+            // parent configuration; soft-deleted rows are left out here too.
             var activeRequestConfigs = _context.RequestConfig
                 .Include(rc => rc.ApiConfig) 
+                .Where(rc => !rc.IsDeleted)
                 .ToList();
 
             return GetAllModelMap(activeRequestConfigs);

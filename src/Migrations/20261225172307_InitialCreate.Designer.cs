@@ -12,7 +12,7 @@ using Obnonia.ApiConnector.Optimizely.Core.Data;
 namespace Obnonia.ApiConnector.Optimizely.Core.Migrations
 {
     [DbContext(typeof(ApiConnectorDataContext))]
-    [Migration("20261225141411_InitialCreate")]
+    [Migration("20261225172307_InitialCreate")]
     partial class InitialCreate
     {
         /// <inheritdoc />
@@ -122,7 +122,9 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Migrations
                         .HasColumnType("varbinary");
 
                     b.Property<Guid>("RequestConfigId")
-                        .HasColumnType("uniqueidentifier");
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("uniqueidentifier")
+                        .HasDefaultValue(new Guid("00000000-0000-0000-0000-000000000000"));
 
                     b.Property<byte[]>("ResponseBody")
                         .HasColumnType("varbinary(max)");

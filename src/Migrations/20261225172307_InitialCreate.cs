@@ -58,7 +58,7 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Migrations
                     User = table.Column<string>(type: "varchar(250)", maxLength: 250, nullable: true),
                     Created = table.Column<DateTime>(type: "datetime2", nullable: false),
                     TraceId = table.Column<string>(type: "varchar(250)", maxLength: 250, nullable: true),
-                    RequestConfigId = table.Column<Guid>(type: "uniqueidentifier", nullable: false)
+                    RequestConfigId = table.Column<Guid>(type: "uniqueidentifier", nullable: false, defaultValue: new Guid("00000000-0000-0000-0000-000000000000"))
                 },
                 constraints: table =>
                 {
