@@ -85,6 +85,28 @@ public class ApiClientTests : Connector
     }
 
     [Fact]
+    public async Task RequestBuilderEscapesTemplateValuesAndEncodesPathsAndNumbers()
+    {
+        var builder = Get<IRestRequestBuilderService>();
+
+        var body = await builder.BuildJsonRequestFromTemplateAsync("""{"customer":{"name":"{{name}}"},"source":"web"}""",
+            [new RequestProperty { Placeholder = "name", Value = "Ann \"A\" \\ Co", IsIncluded = true }]);
+        Assert.Equal("Ann \"A\" \\ Co", Newtonsoft.Json.Linq.JObject.Parse(body)["customer"]["name"].ToString());
+        Assert.Equal("http://localhost/orders/a%20b", builder.BuildUrlWithPathParameters("http://localhost/orders/{id}", [new RequestProperty { Placeholder = "path.id", Value = "a b", IsIncluded = true }]));
+
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new("de-DE");
+        try
+        {
+            Assert.Equal("""{"price":1.5}""", await builder.BuildJsonRequestAsync([new RequestProperty { Placeholder = "price", Value = "1.5", Type = "number", IsIncluded = true }]));
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
+    }
+
+    [Fact]
     public async Task UnknownRequestConfigFails()
     {
         await Assert.ThrowsAnyAsync<Exception>(() => Get<IApiClientService>().CallApiAsync(Guid.NewGuid()));

@@ -1,7 +1,11 @@
 using Obnonia.ApiConnector.Optimizely.Core.Features.ApiConfig.Data;
 using Obnonia.ApiConnector.Optimizely.Core.Features.ApiConfig.Data.REST;
 using Obnonia.ApiConnector.Optimizely.Core.Features.ApiConfig.Service;
+using Microsoft.Extensions.DependencyInjection;
+using Obnonia.ApiConnector.Optimizely.Core.Data;
 using Obnonia.ApiConnector.Optimizely.Core.Features.Audit.Repository;
+using Obnonia.ApiConnector.Optimizely.Core.Features.RequestConfig.Service;
+using Obnonia.ApiConnector.Optimizely.Core.Features.RestEndpoint.Service;
 
 namespace Obnonia.ApiConnector.Optimizely.Core.Tests;
 
@@ -20,6 +24,10 @@ public class ApiConfigTests : Connector
 
         Assert.Equal("Orders", Assert.Single(await service.GetAllRestAsync()).Name);
         Assert.Equal("http://localhost/api", (await service.GetByIdRestAsync(id)).Url);
+        var context = Get<ApiConnectorDataContext>();
+        context.RestEndpoints.Add(new Entities.REST.RestEndpoint { ApiConfigId = id, Path = "/orders", Method = "GET" });
+        await context.SaveChangesAsync();
+        Assert.Single(await Get<IRestEndpointService>().GetAllRestAsync(id));
 
         await service.SaveRestAsync(new ApiConfigRequestDto { Id = id, Name = "Sales", Url = "http://localhost/v2", ApiProtocol = "REST", Headers = [] }, "editor");
         Assert.Equal("Sales", (await service.GetByIdRestAsync(id)).Name);
@@ -35,8 +43,11 @@ public class ApiConfigTests : Connector
         var id = await SaveAsync("Orders");
         var soap = new ApiConfigRequestModel { Name = "Legacy", Url = "http://localhost/soap", Type = "SOAP", Headers = [] };
         soap.Id = Guid.Parse(await Get<IApiConfigService>().SaveAsync(soap, "editor"));
-        soap.Name = "Legacy v2";
+        (soap.Name, soap.Headers) = ("Legacy v2", null);
         await Get<IApiConfigService>().SaveAsync(soap, "soap-editor");
+        await Get<IRequestConfigService>().SaveAsync(new() { Name = "Print", HttpVerb = "POST", Action = "Print", ApiConfigId = soap.Id, Headers = [] }, "editor");
+        using (var scope = Get<IServiceScopeFactory>().CreateScope())
+            Assert.Equal("Print", Assert.Single(Assert.Single(await scope.ServiceProvider.GetRequiredService<IApiConfigService>().GetAllAsync()).RequestConfigs).Name);
 
         var audit = Get<IAuditRepository>();
         var (from, to) = (DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow.AddMinutes(1));

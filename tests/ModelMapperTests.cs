@@ -1,3 +1,4 @@
+using EPiServer.Core;
 using EPiServer.Core.PropertySettings;
 using EPiServer.DataAbstraction;
 using EPiServer.SpecializedProperties.PropertySettings;
@@ -18,6 +19,11 @@ public class ModelMapperTests : Connector
             [new RequestProperty { Placeholder = "Sku", Value = "A1" }]);
 
         Assert.Equal("<Order><Sku>A1</Sku></Order>", xml);
+        Assert.Equal("<Order><Line><Sku>A1</Sku><Qty>2</Qty></Line><Box></Box></Order>", Get<IModelMapperService>().MapRequest(
+            "<Order><Line><Sku>[Sku]</Sku><Qty>[Qty]</Qty></Line><Box><Line><Sku>[Sku]</Sku></Line></Box></Order>",
+            [new RequestProperty { Placeholder = "Sku", Value = "A1" }, new RequestProperty { Placeholder = "Sku", Value = "B1" }, new RequestProperty { Placeholder = "Qty", Value = "2" }]));
+        Assert.Equal("<Order><Sku>A1</Sku><Note></Note></Order>", ((ModelMapperService)Get<IModelMapperService>()).MapRequest("<Order><Sku>[Order.Sku]</Sku><Note>[Order.Note]</Note></Order>",
+            new PropertyDataCollection { new() { Name = "Sku", Value = "A1" }, new() { Name = "Note" } }, "Order"));
     }
 
     [Fact]
@@ -39,6 +45,7 @@ public class ModelMapperTests : Connector
         ];
 
         Assert.Contains("\"A1\"", mapper.BuildJsonRequestBody("""{"sku":"[sku]"}""", properties));
+        Assert.Equal("\"A1\"", mapper.BuildJsonRequestBody("\"[sku]\"", properties));
         var url = mapper.BuildUrlWithParameters("http://localhost/orders/{id}", properties);
         Assert.StartsWith("http://localhost/orders/7", url);
         Assert.Contains("page=2", url);

@@ -1,5 +1,7 @@
 using Obnonia.ApiConnector.Optimizely.Core.Features.ApiClient.Service;
+using System.ComponentModel.DataAnnotations;
 using Obnonia.ApiConnector.Optimizely.Core.Features.ApiConfig.Data;
+using Obnonia.ApiConnector.Optimizely.Core.Features.Property.Data;
 using Obnonia.ApiConnector.Optimizely.Core.Features.Headers.Service;
 using Obnonia.ApiConnector.Optimizely.Core.Features.Property.Data.REST;
 using Obnonia.ApiConnector.Optimizely.Core.Features.Property.Service;
@@ -49,6 +51,11 @@ public class RequestConfigTests : Connector
         var mappingId = await Get<IRequestConfigService>().GetMappingIdRestAsync(id);
         await Get<IPropertyService>().SaveRestAsync([new PropertyUpdateRequestDto { Name = "page", Placeholder = "page", ParameterLocation = "QUERY" }], mappingId, "editor");
         Assert.Equal("QUERY", Assert.Single(await Get<IPropertyService>().GetPropertiesByMappingIdRestAsync(mappingId), p => p.Name == "page").ParameterLocation);
+        var otherMappingId = await Get<IRequestConfigService>().GetMappingIdRestAsync((await CreateRequestConfigAsync("http://localhost/other")).RequestConfigId);
+        var sku = Assert.Single(await Get<IPropertyService>().GetAllByMappingIdAsync(mappingId), p => p.Name == "sku");
+        await Get<IPropertyService>().SaveAsync(new PropertiesRequestModel { Properties = [new() { Id = sku.Id, Name = "sku", Placeholder = "sku", TestValue = "B2" }] }, otherMappingId, "editor");
+        Assert.Equal("A1", Assert.Single(await Get<IPropertyService>().GetAllByMappingIdAsync(mappingId), p => p.Name == "sku").TestValue);
+        Assert.Equal(2, (await Get<IPropertyService>().GetAllByMappingIdAsync(otherMappingId)).Count());
         Assert.Equal("k1", Assert.Single(await Get<IHeaderService>().GetAllRestAsync(apiConfigId)).Value);
         var endpoint = Assert.Single(await Get<IRestEndpointService>().GetAllRestAsync(apiConfigId));
         Assert.Equal("/orders", (await Get<IRestEndpointService>().GetByIdRestAsync(endpoint.Id)).Path);
@@ -64,6 +71,17 @@ public class RequestConfigTests : Connector
         Assert.Equal("k2", Assert.Single(headers, h => h.Key.Equals("X-Api-Key", StringComparison.OrdinalIgnoreCase)).Value);
         Assert.Contains(headers, h => h.Key == "Authorization" && h.Value == "Bearer secret");
         Assert.Contains(headers, h => h.Key == "User-Agent");
+        var soapHeader = Assert.Single(Get<IOutboundHeaderResolver>().Resolve(new Entities.ApiConfig { Type = "SOAP", Headers = [new() { Key = "SOAPAction", Value = "Print", Type = "SOAP" }] }, []));
+        Assert.Equal(("SOAPAction", "Print"), (soapHeader.Key, soapHeader.Value));
+    }
+
+    [Fact]
+    public void RequestModelsAreValidated()
+    {
+        static bool IsValid(object model) => Validator.TryValidateObject(model, new ValidationContext(model), null, true);
+
+        Assert.False(IsValid(new Features.RequestConfig.Data.RequestConfigRequestModel { Name = "Print", HttpVerb = "POST", Action = "Print" }));
+        Assert.True(IsValid(new RequestSchemaRequestModel { Name = "Order", Xml = "<schema>\n  <element name=\"Order\"/>\n</schema>" }));
     }
 
     [Fact]

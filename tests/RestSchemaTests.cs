@@ -44,6 +44,33 @@ public class RestSchemaTests : Connector
     }
 
     [Fact]
+    public async Task SelfReferencingSchemasAndSharedParametersResolve()
+    {
+        const string tree = """
+            {"openapi":"3.0.1","info":{"title":"Tree","version":"1"},
+             "paths":{"/nodes/{id}":{"put":{"parameters":[{"$ref":"#/components/parameters/Id"}],
+               "requestBody":{"content":{"application/json":{"schema":{"$ref":"#/components/schemas/Node"}}}}}}},
+             "components":{"parameters":{"Id":{"name":"id","in":"path","required":true,"schema":{"type":"string"}}},
+               "schemas":{"Node":{"type":"object","properties":{"name":{"type":"string"},"parent":{"$ref":"#/components/schemas/Node"},
+                 "children":{"type":"array","items":{"$ref":"#/components/schemas/Node"}}}}}}}
+            """;
+
+        var details = await Get<IRestSchemaService>().FetchEndpointDetailsFromSchema(tree, "/nodes/{id}", "PUT", false);
+
+        Assert.Equal("PATH", Assert.Single(details.Properties, p => p.Name == "id").ParameterLocation);
+        Assert.Contains(details.Properties, p => p.Placeholder == "node.name");
+        Assert.Contains("\"[node.children]\"", details.PlaceholderBody);
+    }
+
+    [Fact]
+    public async Task ConcurrentSavesKeepEverySchema()
+    {
+        var service = Get<IRestSchemaService>();
+        await Task.WhenAll(Enumerable.Range(0, 20000).Select(i => Task.Run(() => service.SaveAsync(new RestSchemaRequestModel { Id = Guid.NewGuid(), Name = $"Schema {i}" }, "editor"))));
+        Assert.Equal(20000, (await service.GetAllAsync()).Count());
+    }
+
+    [Fact]
     public async Task InvalidSchemasReportErrors()
     {
         var service = Get<IRestSchemaService>();

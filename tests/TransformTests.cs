@@ -21,10 +21,19 @@ public class TransformTests : Connector
 
         Assert.Contains("\"Sku\": \"A1\"", await service.Transform(XmlToJson, "<o:Order xmlns:o=\"urn:o\"><o:Sku>A1</o:Sku></o:Order>", "Order"));
         Assert.Contains("<Sku>A1</Sku>", await service.Transform(StringToJsonToXml, "<Reply><Data>{\"Sku\":\"A1\"}</Data></Reply>", "Data"));
+        Assert.Equal("<Reply><Sku>A1</Sku></Reply>", await service.Transform(StringToJsonToXml, "<Reply>{\"Sku\":\"A1\"}</Reply>", "All Nodes"));
         Assert.Equal("A1", await service.Transform(Json, """{"order":{"sku":"A1"}}""", "order.sku"));
         Assert.Contains("2", await service.Transform(JsonPath, """{"lines":[{"qty":2}]}""", "$.lines[0].qty"));
         Assert.Contains("\"isValid\": false", await service.Transform(JsonValidation, """{"sku":"A1"}""", "required:qty"));
         Assert.Contains("\"Sku\": \"A1\"", Get<DataConverterService>().ConvertXmlToJson("<Sku>A1</Sku>"));
+    }
+
+    [Fact]
+    public async Task ConcurrentRunsKeepTheirOwnBodies()
+    {
+        var service = Get<ITransformService>();
+        var results = await Task.WhenAll(Enumerable.Range(0, 20000).Select(i => Task.Run(() => service.Transform(StringToJsonToXml, $$"""<Reply Id="{{i}}"><Data>{"Sku":"{{i}}"}</Data></Reply>""", "Data"))));
+        Assert.Equal(Enumerable.Range(0, 20000).Select(i => $"""<Reply Id="{i}"><Data><Sku>{i}</Sku></Data></Reply>"""), results);
     }
 
     [Fact]

@@ -46,6 +46,6 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Entities.REST
         public string ModifiedBy { get; set; } = string.Empty;
 
         [ForeignKey("ApiConfigId")]
-        public ApiConfig ApiConfig { get; set; } = new();
+        public ApiConfig ApiConfig { get; set; }
     }
 }

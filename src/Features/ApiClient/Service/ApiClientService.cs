@@ -189,7 +189,7 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.ApiClient.Service
 
             // SendAsync buffers the whole response by default, so the repeated ReadAsStringAsync
             // calls below all see the same text.
-            var response = await client.SendAsync(requestMessage);
+            using var response = await client.SendAsync(requestMessage);
 
             // The logged request body is read back from the message content, or logged as empty
             // when no content was attached.
@@ -346,7 +346,7 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.ApiClient.Service
                 : "application/json";
             requestMessage.Content = new StringContent(requestBody, Encoding.UTF8, mediaType);
 
-            var response = await client.SendAsync(requestMessage);
+            using var response = await client.SendAsync(requestMessage);
 
             if (globalSettings.IsRequestLoggingEnabled)
             {

@@ -83,7 +83,7 @@ public sealed class OutboundHeaderResolver : IOutboundHeaderResolver
 
         // Only the API configuration may still carry SOAP-typed rows; request headers pass only
         // REST or REQUEST rows.
-        List<OutboundHeader> configHeaders = Collect(apiConfig?.Headers, isRest);
+        List<OutboundHeader> configHeaders = Collect(apiConfig?.Headers, true);
         List<OutboundHeader> requestConfigHeaders = Collect(requestHeaders, false);
 
         // Example: the configuration has Accept: json and X-Key: a, and the request has accept:

@@ -11,6 +11,7 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Web;
 using System.Xml.Linq;
@@ -89,10 +90,11 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.ApiClient.Service
                 var placeholder = $"{{{{{property.Placeholder}}}}}";
                 var value = await FormatPropertyValue(property);
 
-                // The value goes in as raw text with no JSON escaping, so the template must supply
-                // any quotes a string needs; a null value from a blank nullable property removes
-                // the token entirely.
-                result = result.Replace(placeholder, value);
+                // The value goes in with JSON string escaping but no quotes, so the template must
+                // supply any quotes a string needs; a value shaped like a JSON object or array goes
+                // in as it is, and a null value from a blank nullable property removes the token
+                // entirely.
+                result = result.Replace(placeholder, value == null || IsJsonString(value) ? value : HttpUtility.JavaScriptStringEncode(value));
             }
 
             // Validate that the result is valid JSON
@@ -164,7 +166,7 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.ApiClient.Service
                 // Matching ignores case, so {ORDERID} is also filled. The raw Value is used rather
                 // than FormatPropertyValue, so TestValue and type formatting do not apply, and a
                 // null Value leaves an empty segment.
-                result = result.Replace(paramName, HttpUtility.UrlEncode(property.Value ?? ""), StringComparison.OrdinalIgnoreCase);
+                result = result.Replace(paramName, Uri.EscapeDataString(property.Value ?? ""), StringComparison.OrdinalIgnoreCase);
             }
 
             return result;
@@ -315,11 +317,12 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.ApiClient.Service
             {
                 case "date":
                 case "datetime":
-                    if (DateTime.TryParse(rawValue, out var dateValue))
+                    if (DateTime.TryParse(rawValue, null, DateTimeStyles.AdjustToUniversal, out var dateValue))
                     {
                         // Text DateTime.TryParse accepts under the current culture becomes
                         // year-month-day, a literal T, 24-hour time with milliseconds, and a
-                        // literal Z; rejected text falls through unchanged.
+                        // literal Z, a value with an offset being turned to UTC first; rejected
+                        // text falls through unchanged.
                         return dateValue.ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
                     }
                     break;
@@ -441,7 +444,7 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.ApiClient.Service
                 case "number":
                 case "double":
                 case "float":
-                    if (double.TryParse(value, out double doubleValue))
+                    if (double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double doubleValue))
                         return doubleValue;
                     break;
             }

@@ -17,10 +17,10 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.ApiConfig.Data
 
         /// <summary>
         /// RegularExpressionAttribute requires the whole value to match, so the text must begin
-        /// with &lt;schema and end with &lt;/schema&gt;. Null and empty values pass because the
-        /// attribute skips them.
+        /// with &lt;schema and end with &lt;/schema&gt;, over any number of lines. Null and empty
+        /// values pass because the attribute skips them.
         /// </summary>
-        [RegularExpression(@"<schema.*?>.*?<\/schema>", 
+        [RegularExpression(@"(?s)<schema.*?>.*?<\/schema>", 
             ErrorMessage = "Schema must contain XML schema with schema tags", 
             ErrorMessageResourceName = default, 
             ErrorMessageResourceType = default)]

@@ -40,11 +40,12 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.ApiConfig.Repository
         {
             // The rows and their headers are loaded first and only then filtered and sorted in
             // memory, so every stored config, deleted and REST ones included, is read before the
-            // non-deleted SOAP ones are kept. A stored IsEnabled of null reads as enabled, and a
-            // null headers or request-config collection yields a null list rather than an empty
-            // one.
+            // non-deleted SOAP ones are kept. A stored IsEnabled of null reads as enabled, and the
+            // request configs come with their headers and mappings.
             return (await _context.ApiConfig
-                .Include(ac => ac.Headers).ToListAsync())
+                .Include(ac => ac.Headers)
+                .Include(ac => ac.RequestConfigs).ThenInclude(rc => rc.Headers)
+                .Include(ac => ac.RequestConfigs).ThenInclude(rc => rc.Mappings).ToListAsync())
                 .Where(ac => !ac.IsDeleted && ac.Type == "SOAP").OrderBy(ac => ac.Name)
                 .Select(ac => new ApiConfigResponseModel
                 {
@@ -213,7 +214,10 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.ApiConfig.Repository
                 ApiConfigId = recordToSave.Id
             }).ToList();
 
-            _context.Headers.AddRange(headersToSave);
+            if (headersToSave != null)
+            {
+                _context.Headers.AddRange(headersToSave);
+            }
 
             // The header removals, the new headers and the config's field changes reach the
             // database in this one call, and the Id is read after it.

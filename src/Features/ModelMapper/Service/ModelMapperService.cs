@@ -219,7 +219,7 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.ModelMapper.Service
                             var descendant = (XmlElement)descendants[i];
                             if (descendant.ChildNodes.Count != firstItemChildCount)
                             {
-                                xmlElement.RemoveChild(descendant);
+                                descendant.ParentNode.RemoveChild(descendant);
                             }
                         }
                     }
@@ -315,7 +315,7 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.ModelMapper.Service
 
                         if (property is not null)
                         {
-                            node.InnerText = property.Value.ToString();
+                            node.InnerText = property.Value?.ToString();
                         }
                     }
                 }

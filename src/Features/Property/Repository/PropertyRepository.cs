@@ -33,10 +33,10 @@ public class PropertyRepository : IPropertyRepository
     {
         foreach (var propertyModel in model.Properties)
         {
-            // The lookup is by Id alone across all properties, not just this mapping's, and runs
-            // one database query per incoming item.
-            var p = await _context.Properties.FirstOrDefaultAsync(p => p.Id == propertyModel.Id);
-            // An Id that matches no stored row, such as Guid.Empty on a new field, creates a row
+            // The lookup is by Id among this mapping's properties, and runs one database query per
+            // incoming item.
+            var p = await _context.Properties.FirstOrDefaultAsync(p => p.Id == propertyModel.Id && p.RequestConfigRequestSchemaMappingId == requestConfigRequestSchemaMappingId);
+            // An Id that matches none of them, such as Guid.Empty on a new field, creates a row
             // linked to the given mapping; its Id is not set here.
             if (p == null)
             {

@@ -1,7 +1,8 @@
 /*
  * Carries the editable settings of one outgoing request (verb, action, owning API, headers,
  * template, authentication, cache timeout and encoding) together with its schema mappings.
- * Data-annotation validation rejects a missing or blank Name, HttpVerb or Action.
+ * Data-annotation validation rejects a missing or blank Name, HttpVerb or Action, and a missing
+ * owning API id.
  */
 using Obnonia.ApiConnector.Optimizely.Core.Features.ApiConfig.Data;
 using System.ComponentModel.DataAnnotations;
@@ -30,7 +31,7 @@ public class RequestConfigRequestModel
     public string? Action { get; set; }
 
     [Required(ErrorMessage = "Api id is a required parameter.")]
-    public Guid ApiConfigId { get; set; }
+    public Guid? ApiConfigId { get; set; }
 
     public ICollection<HeadersRequestModel>? Headers { get; set; }
 

@@ -259,7 +259,7 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.RequestConfig.Repository
             recordToSave.IsDeleted = model.IsDeleted;
             recordToSave.Description = model.Description;
             recordToSave.HttpVerb = model.HttpVerb;
-            recordToSave.ApiConfigId = model.ApiConfigId;
+            recordToSave.ApiConfigId = model.ApiConfigId.Value;
             recordToSave.Modified = DateTime.UtcNow;
             recordToSave.ModifiedBy = modifiedBy;
             recordToSave.Action = model.Action;

@@ -2,7 +2,8 @@
  * Stores schema records as one list in an in-memory cache under a single key, with a one-hour
  * sliding expiration, so a list left unread for an hour is dropped and the next call starts an
  * empty one. Each public method reads the list through GetCachedSchemas, changes records in place,
- * then writes the list back through UpdateCachedSchemas to restart the expiry. Saving builds or
+ * then writes the list back through UpdateCachedSchemas to restart the expiry, all under one lock,
+ * since concurrent requests share the list. Saving builds or
  * refreshes a record from a request and derives counts, methods, tags and per-endpoint summaries
  * from its endpoints. Deleting only sets a flag, and reads leave flagged records out.
  */
@@ -19,6 +20,7 @@ public class RestSchemaRepository : IRestSchemaRepository
     /// entry.
     /// </summary>
     private const string CACHE_KEY = "RestSchemas";
+    private static readonly object SchemasLock = new();
 
     public RestSchemaRepository(IMemoryCache cache)
     {
@@ -30,7 +32,10 @@ public class RestSchemaRepository : IRestSchemaRepository
     /// </summary>
     public async Task<IEnumerable<RestSchemaResponseModel>> GetAllAsync()
     {
-        return GetCachedSchemas().Where(s => !s.IsDeleted).ToList();
+        lock (SchemasLock)
+        {
+            return GetCachedSchemas().Where(s => !s.IsDeleted).ToList();
+        }
     }
 
     /// <summary>
@@ -39,49 +44,58 @@ public class RestSchemaRepository : IRestSchemaRepository
     /// </summary>
     public async Task<RestSchemaResponseModel?> GetByIdAsync(string id)
     {
-        return GetCachedSchemas().FirstOrDefault(s => s.Id.ToString() == id && !s.IsDeleted);
+        lock (SchemasLock)
+        {
+            return GetCachedSchemas().FirstOrDefault(s => s.Id.ToString() == id && !s.IsDeleted);
+        }
     }
 
     public async Task<string?> SaveAsync(RestSchemaRequestModel model, string modifiedBy)
     {
-        var schemas = GetCachedSchemas();
-        // The lookup is by Guid among all records, deleted ones included. An update keeps
-        // IsDeleted and ImportDateTime as they were, so saving over a deleted record leaves it
-        // hidden from reads.
-        var existing = schemas.FirstOrDefault(s => s.Id == model.Id);
-
-        if (existing != null)
+        lock (SchemasLock)
         {
-            UpdateResponseModel(existing, model, modifiedBy);
-        }
-        else
-        {
-            var newModel = CreateResponseModel(model, modifiedBy);
-            schemas.Add(newModel);
-        }
+            var schemas = GetCachedSchemas();
+            // The lookup is by Guid among all records, deleted ones included. An update keeps
+            // IsDeleted and ImportDateTime as they were, so saving over a deleted record leaves it
+            // hidden from reads.
+            var existing = schemas.FirstOrDefault(s => s.Id == model.Id);
 
-        UpdateCachedSchemas(schemas);
-        // Returns the request's id in both branches, whether or not a record already existed.
-        return model.Id.ToString();
+            if (existing != null)
+            {
+                UpdateResponseModel(existing, model, modifiedBy);
+            }
+            else
+            {
+                var newModel = CreateResponseModel(model, modifiedBy);
+                schemas.Add(newModel);
+            }
+
+            UpdateCachedSchemas(schemas);
+            // Returns the request's id in both branches, whether or not a record already existed.
+            return model.Id.ToString();
+        }
     }
 
     public async Task<bool> DeleteAsync(string id, string modifiedBy)
     {
-        var schemas = GetCachedSchemas();
-        // This also matches a record that is already flagged deleted, which then returns true
-        // again and gets a new Modified time.
-        var schema = schemas.FirstOrDefault(s => s.Id.ToString() == id);
-        
-        if (schema != null)
+        lock (SchemasLock)
         {
-            schema.IsDeleted = true;
-            schema.Modified = DateTime.UtcNow;
-            schema.ModifiedBy = modifiedBy;
-            UpdateCachedSchemas(schemas);
-            return true;
-        }
+            var schemas = GetCachedSchemas();
+            // This also matches a record that is already flagged deleted, which then returns true
+            // again and gets a new Modified time.
+            var schema = schemas.FirstOrDefault(s => s.Id.ToString() == id);
         
-        return false;
+            if (schema != null)
+            {
+                schema.IsDeleted = true;
+                schema.Modified = DateTime.UtcNow;
+                schema.ModifiedBy = modifiedBy;
+                UpdateCachedSchemas(schemas);
+                return true;
+            }
+        
+            return false;
+        }
     }
 
     /// <summary>

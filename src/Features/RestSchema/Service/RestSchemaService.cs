@@ -113,8 +113,8 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.RestSchema.Service
                 {
                     // Each non-body parameter becomes one entry whose name and placeholder are its
                     // own name with no prefix; locations are uppercased, so "query" is stored as
-                    // "QUERY".
-                    foreach (var p in parameters.OfType<JObject>())
+                    // "QUERY". A parameter given as a $ref is read from the component it points at.
+                    foreach (var p in parameters.OfType<JObject>().Select(p => p["$ref"] is null ? p : ResolveReference(openApiDoc, p["$ref"].ToString()) as JObject ?? p))
                     {
                         var location = p["in"]?.ToString()?.ToUpperInvariant();
                         if (string.Equals(location, "BODY", StringComparison.OrdinalIgnoreCase)) continue; // handled later
@@ -382,19 +382,20 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.RestSchema.Service
         }
 
         /// <summary>Builds a full placeholder JSON body recursively respecting nested objects and $ref.</summary>
-        private JToken BuildPlaceholderBody(JObject openApiDoc, JObject schema, string prefix, bool indexCollectionProperties)
+        private JToken BuildPlaceholderBody(JObject openApiDoc, JObject schema, string prefix, bool indexCollectionProperties, HashSet<string> followedRefs = null)
         {
-            // A $ref that resolves to an object is followed with the same prefix. One that does
-            // not resolve falls through to the checks below with the $ref node itself, which
-            // normally has no type or properties and so ends in the fallback: a single "[prefix]"
-            // string. Objects without properties and arrays whose items are not an object also end
-            // in that fallback.
+            // A $ref that resolves to an object is followed with the same prefix, unless it is
+            // already being followed further up, as in a schema that holds itself. One that does
+            // not resolve or refers back falls through to the checks below with the $ref node
+            // itself, which normally has no type or properties and so ends in the fallback: a
+            // single "[prefix]" string. Objects without properties and arrays whose items are not
+            // an object also end in that fallback.
             if (schema["$ref"] is not null)
             {
                 var refPath = schema["$ref"]!.ToString();
                 var resolved = ResolveReference(openApiDoc, refPath) as JObject;
-                if (resolved is not null)
-                    return BuildPlaceholderBody(openApiDoc, resolved, prefix, indexCollectionProperties);
+                if (resolved is not null && followedRefs?.Contains(refPath) != true)
+                    return BuildPlaceholderBody(openApiDoc, resolved, prefix, indexCollectionProperties, new HashSet<string>(followedRefs ?? []) { refPath });
             }
 
             // Arrays: use 0-indexing for collection access
@@ -415,7 +416,7 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.RestSchema.Service
                 }
 
                 // Otherwise, treat as complex array
-                return new JArray(BuildPlaceholderBody(openApiDoc, itemSchema, indexedPrefix, indexCollectionProperties));
+                return new JArray(BuildPlaceholderBody(openApiDoc, itemSchema, indexedPrefix, indexCollectionProperties, followedRefs));
             }
 
             // Object with properties
@@ -435,7 +436,7 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.RestSchema.Service
                     if (propType != "object" && propType != "array" && propSchema["$ref"] == null)
                         obj[prop.Name] = $"[{prefix}.{prop.Name}]";
                     else
-                        obj[prop.Name] = BuildPlaceholderBody(openApiDoc, propSchema, $"{prefix}.{prop.Name}", indexCollectionProperties);
+                        obj[prop.Name] = BuildPlaceholderBody(openApiDoc, propSchema, $"{prefix}.{prop.Name}", indexCollectionProperties, followedRefs);
                 }
 
                 return obj;
@@ -452,7 +453,8 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.RestSchema.Service
             string prefix,
             string parameterLocation,
             bool isArrayItem = false,
-            bool indexCollectionProperties = true  // Controls indexing behavior
+            bool indexCollectionProperties = true,  // Controls indexing behavior
+            HashSet<string> followedRefs = null
         )
         {
             // Entries are appended in discovery order: combinator results first, then array or
@@ -463,12 +465,13 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.RestSchema.Service
             if (schema["$ref"] is not null)
             {
                 // A resolved $ref replaces the schema entirely with the same prefix and flags, so
-                // keys beside $ref are ignored; an unresolvable one continues with the $ref node
-                // itself and usually yields no entries.
+                // keys beside $ref are ignored; an unresolvable one, or one already followed further
+                // up as in a schema that holds itself, continues with the $ref node itself and
+                // usually yields no entries.
                 var refPath = schema["$ref"]!.ToString();
                 var resolved = ResolveReference(openApiDoc, refPath) as JObject;
-                if (resolved is not null)
-                    return ResolveSchemaProperties(openApiDoc, resolved, prefix, parameterLocation, isArrayItem, indexCollectionProperties);
+                if (resolved is not null && followedRefs?.Contains(refPath) != true)
+                    return ResolveSchemaProperties(openApiDoc, resolved, prefix, parameterLocation, isArrayItem, indexCollectionProperties, new HashSet<string>(followedRefs ?? []) { refPath });
             }
 
             // === Handle anyOf / oneOf / allOf ===
@@ -482,7 +485,7 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.RestSchema.Service
                 {
                     foreach (var combo in combos.OfType<JObject>())
                     {
-                        var subProps = ResolveSchemaProperties(openApiDoc, combo, prefix, parameterLocation, isArrayItem, indexCollectionProperties);
+                        var subProps = ResolveSchemaProperties(openApiDoc, combo, prefix, parameterLocation, isArrayItem, indexCollectionProperties, followedRefs);
                         foreach (var sub in subProps)
                             if (!props.Any(r => r.Placeholder == sub.Placeholder))
                                 props.Add(sub);
@@ -553,7 +556,7 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.RestSchema.Service
                     // IsCollection true. Example: "order.lines" plus "order.lines[0].sku".
                     if (isComplex)
                     {
-                        var nestedProps = ResolveSchemaProperties(openApiDoc, itemSchema, itemPlaceholder, parameterLocation, isArrayItem: true, indexCollectionProperties);
+                        var nestedProps = ResolveSchemaProperties(openApiDoc, itemSchema, itemPlaceholder, parameterLocation, isArrayItem: true, indexCollectionProperties, followedRefs);
                         foreach (var p in nestedProps)
                         {
                             p.IsCollection = false;
@@ -611,7 +614,7 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.RestSchema.Service
                     if (isArray)
                     {
                         // Recursively handle arrays properly
-                        var arrayProps = ResolveSchemaProperties(openApiDoc, propSchema!, currentPrefix, parameterLocation, false, indexCollectionProperties);
+                        var arrayProps = ResolveSchemaProperties(openApiDoc, propSchema!, currentPrefix, parameterLocation, false, indexCollectionProperties, followedRefs);
                         props.AddRange(arrayProps);
                         continue;
                     }
@@ -645,7 +648,7 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.RestSchema.Service
                     // Handle nested structures
                     if (isArray)
                     {
-                        var nested = ResolveSchemaProperties(openApiDoc, propSchema!, currentPrefix, parameterLocation, isArrayItem, indexCollectionProperties);
+                        var nested = ResolveSchemaProperties(openApiDoc, propSchema!, currentPrefix, parameterLocation, isArrayItem, indexCollectionProperties, followedRefs);
                         props.AddRange(nested);
                     }
                     else if (propSchema is not null)
@@ -660,7 +663,7 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.RestSchema.Service
                             || propSchema["oneOf"] is not null
                             || propSchema["allOf"] is not null)
                         {
-                            var nested = ResolveSchemaProperties(openApiDoc, propSchema, currentPrefix, parameterLocation, false, indexCollectionProperties);
+                            var nested = ResolveSchemaProperties(openApiDoc, propSchema, currentPrefix, parameterLocation, false, indexCollectionProperties, followedRefs);
 
                             foreach (var p in nested)
                             {

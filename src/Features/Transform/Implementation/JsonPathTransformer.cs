@@ -4,6 +4,7 @@
  * on the same instance. A single match is formatted by token type, several matches are gathered
  * into an indented JSON array, and no match yields the text null.
  */
+using System.Globalization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Obnonia.ApiConnector.Optimizely.Core.Features.Transform;
@@ -96,13 +97,16 @@ public class JsonPathTransformer : ITransform
                 return token.ToString();
             case JTokenType.Integer:
             case JTokenType.Float:
-                return token.ToString();
+                return ((JValue)token).ToString(CultureInfo.InvariantCulture);
             case JTokenType.Boolean:
                 // JSON.NET renders booleans as True or False, so they are lowercased to match
                 // JSON.
                 return token.ToString().ToLowerInvariant();
             case JTokenType.Date:
-                return ((DateTime)token).ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
+                // A date read with an offset is held as local time, so it is turned back to UTC
+                // before the Z is added.
+                var date = (DateTime)token;
+                return (date.Kind == DateTimeKind.Local ? date.ToUniversalTime() : date).ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
             case JTokenType.Null:
                 return "null";
             default:

@@ -3,7 +3,8 @@
  * body. ValidateType only stores a non-empty body; Execute then resolves the JSON text, either
  * from the text of an XML element named by nodePath or by a JSON path into a JSON body, and maps
  * each top-level property to one element. Those elements replace the contents of the first XML
- * element with that tag name, or are wrapped in a root element when TryParseXml fails on the body.
+ * element with that tag name, or of the root with All Nodes, or are wrapped in a root element when
+ * TryParseXml fails on the body.
  * Any failure surfaces as one InvalidCastException asking the user to check the transform order.
  */
 using System.Xml;
@@ -91,7 +92,8 @@ public class StringToJsonToXmlTransformer : ITransform
         var responseDoc = new XmlDocument();
         responseDoc.LoadXml(parseString); // Initialize XML document and load the response string
         // Find the node which we want to insert our XML (xmlElementsToInsert) into
-        var nodeList = responseDoc.GetElementsByTagName(nodePath);
+        // With the All Nodes value the elements go into the root, whose text they came from.
+        var nodeList = responseDoc.GetElementsByTagName(nodePath.Equals(AllNodes) ? responseDoc.DocumentElement.Name : nodePath);
         if (nodeList == null)
         {
             throw new Exception($"The node '{nodePath}' was not found in the provided XML.");

@@ -4,7 +4,7 @@
  * id-to-instance dictionary is cached, so the same transformer instances are reused across calls.
  * Transform runs a transformer in two steps: ValidateType hands it the response body, which the
  * transformer keeps in its own field, and Execute then works on that stored body with the given
- * path.
+ * path; the two run under the instance's lock, since calls share it.
  */
 using System.Reflection;
 using Obnonia.ApiConnector.Optimizely.Core.Features.Caching;
@@ -86,12 +86,15 @@ public class TransformService : ITransformService
         {
             // ValidateType must come before Execute because it stores the body that Execute reads;
             // a false result means the body has the wrong shape for this transformer.
-            if (!transform.ValidateType(responseBody))
+            lock (transform)
             {
-                throw new InvalidCastException($"Unexpected format for transform {transformId} - Please ensure you've selected the correct transform");
-        }
+                if (!transform.ValidateType(responseBody))
+                {
+                    throw new InvalidCastException($"Unexpected format for transform {transformId} - Please ensure you've selected the correct transform");
+                }
 
-            return transform.Execute(nodePath);
+                return transform.Execute(nodePath);
+            }
         }
 
         throw new InvalidOperationException($"Transform with ID {transformId} not found.");

@@ -230,8 +230,10 @@ public class RestModelMapperService : IRestModelMapperService
                 g => g.ToList(),
                 StringComparer.OrdinalIgnoreCase);
 
-        // Parse the template JSON
-        var root = JToken.Parse(placeholderBody);
+        // Parse the template JSON; it is held in a property so that a template that is only one
+        // placeholder string can be replaced too.
+        var body = new JProperty("body", JToken.Parse(placeholderBody));
+        var root = body.Value;
         
         // Normalize [ "[data.path]" ] → [ "data.path" ]
         root.NormalizeArrayTemplates(this);
@@ -255,7 +257,7 @@ public class RestModelMapperService : IRestModelMapperService
         RemoveUnresolvedPlaceholders(root);
 
         // Render as canonical, single JSON block (not pretty-printed).
-        return root.ToString(Newtonsoft.Json.Formatting.None);
+        return body.Value.ToString(Newtonsoft.Json.Formatting.None);
     }
     
     // Normalise raw placeholder text to a pure placeholder name, stripping one
@@ -689,16 +691,16 @@ public class RestModelMapperService : IRestModelMapperService
             return false;
         }
 
-        // Strings that are exact bracket placeholders, and nested objects that pass this same
-        // test, let the scan continue; every value that meets neither condition ends it with
-        // false.
+        // Strings that are exact bracket placeholders, nested objects that pass this same test,
+        // and arrays holding only such strings and objects let the scan continue; every other
+        // value ends it with false.
         foreach (var prop in ((JObject)token).Properties())
         {
             switch (prop.Value.Type)
             {
                 case JTokenType.String when ExtractPlaceholderNameOrNull(prop.Value.Value<string>()) != null:
                 case JTokenType.Object when IsPureTemplateObject(prop.Value):
-                case JTokenType.Array when IsPureTemplateObject(prop.Value):
+                case JTokenType.Array when prop.Value.All(item => IsPureTemplateObject(item) || (item.Type == JTokenType.String && ExtractPlaceholderNameOrNull(item.Value<string>()) != null)):
                     continue;
                 default:
                     return false;
@@ -723,8 +725,9 @@ public class RestModelMapperService : IRestModelMapperService
             }
             else
             {
-                // JToken.Remove throws when the token has no parent, as with a template that is
-                // only one placeholder string; the catch then leaves the token in place.
+                // JToken.Remove throws when the token has no parent, and so does removing the
+                // holding property of a template that is only one placeholder string; the catch
+                // then leaves the token in place.
                 token.Remove();
             }
         }
