@@ -90,10 +90,10 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.ModelMapper.Service
             mappingConfigBlock.ApiRequest = requestConfig.Id.ToString();
             mappingConfigBlock.RequestMappingModel = requestMappingModelContentReference;
             mappingConfigBlock.MappingConfiguration = requestMappingId;
-            var iMappingConfigBlockBlock = (IContent)mappingConfigBlock;
-            iMappingConfigBlockBlock.Name = requestConfig.Name;
-            var mappingConfigBlockBlockContentReference =  _contentRepository.Save(iMappingConfigBlockBlock, SaveAction.ForceNewCommonDraft, AccessLevel.NoAccess);
-            var blockGuid = _contentRepository.Get<IContent>(mappingConfigBlockBlockContentReference).ContentGuid;
+            var mappingConfigContent = (IContent)mappingConfigBlock;
+            mappingConfigContent.Name = requestConfig.Name;
+            var mappingConfigBlockContentReference =  _contentRepository.Save(mappingConfigContent, SaveAction.ForceNewCommonDraft, AccessLevel.NoAccess);
+            var blockGuid = _contentRepository.Get<IContent>(mappingConfigBlockContentReference).ContentGuid;
             return blockGuid.ToString();
         }
 

@@ -215,8 +215,8 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.RestSchema.Service
                                     // If the chosen media type has no non-empty schema object, the
                                     // unreshaped requestBody goes on to the processing block
                                     // below.
-                                    var schemaObjK = mediaType.Value["schema"] as JObject;
-                                    if (schemaObjK == null || !schemaObjK.HasValues)
+                                    var mediaTypeSchema = mediaType.Value["schema"] as JObject;
+                                    if (mediaTypeSchema == null || !mediaTypeSchema.HasValues)
                                     {
                                         _logger.LogDebug($"No schema found for content type '{mediaType.Name}' under {endpointPath} {method}");
                                     }
@@ -234,7 +234,7 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.RestSchema.Service
                                         {
                                             [mediaType.Name] = new JObject
                                             {
-                                                ["schema"] = schemaObjK
+                                                ["schema"] = mediaTypeSchema
                                             }
                                         };
 

@@ -85,8 +85,8 @@ public class StringToJsonToXmlTransformer : ITransform
         {
             // A body that TryParseXml rejects, such as a JSON body, yields a new root element
             // holding the generated elements.
-            var xmlElembents = XElement.Parse($"<root>{xmlElementsToInsert}</root>"); // Get the root node of the new xml elements to insert 
-            return new XDocument(xmlElembents).Root.ToString();                       // construct a new document to return to the user encapsulting the contents (including the <root> XElement)
+            var xmlElements = XElement.Parse($"<root>{xmlElementsToInsert}</root>"); // Get the root node of the new xml elements to insert 
+            return new XDocument(xmlElements).Root.ToString();                       // construct a new document to return to the user encapsulating the contents (including the <root> XElement)
         }
         
         var responseDoc = new XmlDocument();
