@@ -12,7 +12,7 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.GlobalSettings.Service;
 
 public class GlobalSettingsService : IGlobalSettingsService
 {
-    private const string GlobalSettingsCacheKey = "GlobalSettingsCache";
+    private const string GlobalSettingsCacheKey = ApiConnectorCoreConstants.CacheKeys.GlobalSettings;
     private const string DefaultModifiedBy = "Admin";
 
     private readonly IGlobalSettingsRepository _settingsRepository;

@@ -18,7 +18,7 @@ namespace Obnonia.ApiConnector.Optimizely.Core.Features.License.Service;
 
 public sealed class LicenseService : ILicenseService
 {
-    private const string LicenseCacheKey = "LicenseStatusCache";
+    private const string LicenseCacheKey = ApiConnectorCoreConstants.CacheKeys.License;
 
     /// <summary>
     /// Web defaults bind camelCase keys without regard to case, so customer, issued, expiry and
